@@ -264,7 +264,7 @@ public class GameTests
     {
         Do("MainMenu.cars", "frames 1", "Garage.StartGame", "frames 1");
         Assert.StartsWith("scene s_2", Do("show"));
-        Assert.IsType<PlayerMovement>(Script<PlayerMovement>());
+        Showing("car camera");
     }
 
     [Fact]
