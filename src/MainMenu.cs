@@ -224,6 +224,7 @@ public class MainMenu : MonoBehaviour
 
     public void quitNo()
     {
+        canvasMain.SetActive(true);
         InappDialogPanel.SetActive(false);
         quitpanel.SetActive(false);
         AdsManager.Instance.ShowBannerAtTop();
@@ -310,7 +311,7 @@ public class MainMenu : MonoBehaviour
         else if (InappDialogPanel.activeSelf)
         {
             InappDialogPanel.SetActive(false);
-            InappPanel.SetActive(true);
+            InappPanel.SetActive(false);
             AdsManager.Instance.ShowBannerAtTopLeft();
         }
         else if (canvasStages.activeSelf)

@@ -324,6 +324,8 @@ public class PlayerMovement1 : MonoBehaviour
 
         else if (count > 50)
         {
+            if (accSoundRoutine != null)
+                StopCoroutine(accSoundRoutine);
 			audioSource.clip = explosiosSound;
 			audioSource.Play();
 			    gameOver = true;
@@ -378,10 +380,11 @@ public class PlayerMovement1 : MonoBehaviour
     public void Accelerate()
     {
         // Starting from a low speed jumps count straight to 20 so the car moves off at once.
-        if (GetComponent<Rigidbody>().velocity.magnitude < 50)
+        if (!IsBrake && GetComponent<Rigidbody>().velocity.magnitude < 50)
             count = 20;
 
-        accSoundRoutine = StartCoroutine(accSound());
+        if (!IsBrake)
+            accSoundRoutine = StartCoroutine(accSound());
         // Accelerating is ignored while the brake is held.
         if (!IsBrake)
         {

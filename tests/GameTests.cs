@@ -117,13 +117,13 @@ public class GameTests
         Do("MainMenu.InAppYes", "MainMenu.back_func");
         Showing("InappDialogPanel", "InappPanel");
         Do("MainMenu.back_func");
-        Showing("InappPanel", "InappDialogPanel");
+        Showing("canvasCars", "InappPanel InappDialogPanel");
         Do("MainMenu.Main", "MainMenu.back_func");
         Showing("quitpanel", "canvasMain");
         Do("MainMenu.back_func");
         Showing("canvasMain", "quitpanel");
         Do("MainMenu.back_func", "MainMenu.quitNo");
-        Showing("", "quitpanel");
+        Showing("canvasMain", "quitpanel");
         Do("MainMenu.quitYes");
         Assert.True(Engine.quit);
     }
