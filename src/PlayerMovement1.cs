@@ -379,15 +379,14 @@ public class PlayerMovement1 : MonoBehaviour
    
     public void Accelerate()
     {
-        // Starting from a low speed jumps count straight to 20 so the car moves off at once.
-        if (!IsBrake && GetComponent<Rigidbody>().velocity.magnitude < 50)
-            count = 20;
-
-        if (!IsBrake)
-            accSoundRoutine = StartCoroutine(accSound());
         // Accelerating is ignored while the brake is held.
         if (!IsBrake)
         {
+            // Starting from a low speed jumps count straight to 20 so the car moves off at once.
+            if (GetComponent<Rigidbody>().velocity.magnitude < 50)
+                count = 20;
+
+            accSoundRoutine = StartCoroutine(accSound());
 
             IsAccelerate = true;
             jump = true;
