@@ -149,7 +149,7 @@ public class PlayerMovement : MonoBehaviour
         // Forward speed is count, and the velocity is doubled, so at count 80 the car moves at 160
         // on z.
         Vector3 movement = new Vector3(moveHorizontal, 0.0f, count);
-       GetComponent<Rigidbody>().GetComponent<Rigidbody>().velocity = movement * 2f;
+       GetComponent<Rigidbody>().velocity = movement * 2f;
        
         if (NO2)
         {

@@ -191,8 +191,8 @@ public class PlayerMovement1 : MonoBehaviour
         // and coast branches below raise or lower.
         Vector3 movement = new Vector3(moveHorizontal, 0.0f, count);
 
-        print(GetComponent<Rigidbody>().GetComponent<Rigidbody>().velocity);
-        GetComponent<Rigidbody>().GetComponent<Rigidbody>().AddForce(movement * 80);
+        print(GetComponent<Rigidbody>().velocity);
+        GetComponent<Rigidbody>().AddForce(movement * 80);
 
 
         if (NO2)
