@@ -331,7 +331,7 @@ public class PlayerMovement1 : MonoBehaviour
 			    gameOver = true;
             exp.transform.position = gameObject.transform.position;
             CameraFollw.camov = true;
-            exp.gameObject.SetActive(true);
+            exp.SetActive(true);
 					
         }
         else
