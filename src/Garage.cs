@@ -16,13 +16,13 @@ public class Garage : MonoBehaviour
         // Indexes cars and price directly, so the saved index must be below both array lengths;
         // with no saved value it reads 0.
         i = PlayerPrefs.GetInt("currentcar");
-        foreach (GameObject carss in cars)
+        foreach (GameObject car in cars)
         {
-            carss.SetActive(false);
+            car.SetActive(false);
         }
-        foreach (GameObject carprice in price)
+        foreach (GameObject priceTag in price)
         {
-            carprice.SetActive(false);
+            priceTag.SetActive(false);
         }
 
         // Only the selected car and its price tag stay shown after everything is hidden above.
@@ -152,13 +152,13 @@ public class Garage : MonoBehaviour
         if (i < cars.Length - 1)
         {
             i++;
-            foreach (GameObject carsS in cars)
+            foreach (GameObject car in cars)
             {
-                carsS.SetActive(false);
+                car.SetActive(false);
             }
-            foreach (GameObject carprice in price)
+            foreach (GameObject priceTag in price)
             {
-                carprice.SetActive(false);
+                priceTag.SetActive(false);
             }
             print(i);
             price[i].SetActive(true);
@@ -215,13 +215,13 @@ public class Garage : MonoBehaviour
             // Saved before the display changes, just as next saves after; both keep the current
             // car in sync with the view.
             PlayerPrefs.SetInt("currentcar",i);
-            foreach (GameObject carss in cars)
+            foreach (GameObject car in cars)
             {
-                carss.SetActive(false);
+                car.SetActive(false);
             }
-            foreach (GameObject carprice in price)
+            foreach (GameObject priceTag in price)
             {
-                carprice.SetActive(false);
+                priceTag.SetActive(false);
             }
             print(i);
             price[i].SetActive(true);

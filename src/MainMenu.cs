@@ -73,9 +73,9 @@ public class MainMenu : MonoBehaviour
             InappPanel.SetActive(false);
         }
         // The coin labels are refreshed every frame, so spending in any screen shows up at once.
-        foreach (Text _coinsu in _coins)
+        foreach (Text coinLabel in _coins)
         {
-            _coinsu.text = PlayerPrefs.GetInt("coins") + " $";
+            coinLabel.text = PlayerPrefs.GetInt("coins") + " $";
         }
     }
     public void back()
