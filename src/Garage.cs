@@ -4,7 +4,7 @@ public class Garage : MonoBehaviour
 {
 
     public GameObject[] cars;
-    public static int i;
+    public static int currentCar;
     public  GameObject[] price;
     public GameObject _nextButn;
     public GameObject _prevButn;
@@ -15,7 +15,7 @@ public class Garage : MonoBehaviour
     {
         // Indexes cars and price directly, so the saved index must be below both array lengths;
         // with no saved value it reads 0.
-        i = PlayerPrefs.GetInt("currentcar");
+        currentCar = PlayerPrefs.GetInt("currentcar");
         foreach (GameObject car in cars)
         {
             car.SetActive(false);
@@ -26,8 +26,8 @@ public class Garage : MonoBehaviour
         }
 
         // Only the selected car and its price tag stay shown after everything is hidden above.
-        cars[i].SetActive(true);
-        price[i].SetActive(true);
+        cars[currentCar].SetActive(true);
+        price[currentCar].SetActive(true);
 
         PlayerPrefs.GetInt("car1");
         PlayerPrefs.GetInt("car2");
@@ -85,12 +85,12 @@ public class Garage : MonoBehaviour
         }
         // The index is static, so next and Prev change it for every instance and it survives scene
         // reloads.
-        if (i <= 0)
+        if (currentCar <= 0)
         {
             _prevButn.SetActive(true);
             _nextButn.SetActive(false);
         }
-        else if (i >= 9)
+        else if (currentCar >= 9)
         {
             print("JORDAN");
             _prevButn.SetActive(false);
@@ -107,39 +107,39 @@ public class Garage : MonoBehaviour
 
         // Price for the shown car, from 10000 at index 1 to 400000 at index 9; index 0 leaves the
         // last value in place.
-        if (i ==1)
+        if (currentCar ==1)
         {
             carPrice = 10000;
         }
-        if (i == 2)
+        if (currentCar == 2)
         {
             carPrice = 50000;
         }
-        if (i == 3)
+        if (currentCar == 3)
         {
             carPrice = 100000;
         }
-        if (i == 4)
+        if (currentCar == 4)
         {
             carPrice = 150000;
         }
-        if (i == 5)
+        if (currentCar == 5)
         {
             carPrice = 200000;
         }
-        if (i == 6)
+        if (currentCar == 6)
         {
             carPrice = 250000;
         }
-        if (i == 7)
+        if (currentCar == 7)
         {
             carPrice = 300000;
         }
-        if (i == 8)
+        if (currentCar == 8)
         {
             carPrice = 350000;
         }
-        if (i == 9)
+        if (currentCar == 9)
         {
             carPrice = 400000;
         }
@@ -149,9 +149,9 @@ public class Garage : MonoBehaviour
     {
         // Stops at the last car, so the index stays within cars; price must be at least as long as
         // cars.
-        if (i < cars.Length - 1)
+        if (currentCar < cars.Length - 1)
         {
-            i++;
+            currentCar++;
             foreach (GameObject car in cars)
             {
                 car.SetActive(false);
@@ -160,11 +160,11 @@ public class Garage : MonoBehaviour
             {
                 priceTag.SetActive(false);
             }
-            print(i);
-            price[i].SetActive(true);
-            cars[i].SetActive(true);
+            print(currentCar);
+            price[currentCar].SetActive(true);
+            cars[currentCar].SetActive(true);
             // Browsing saves the shown car as current whether or not it has been bought.
-            PlayerPrefs.SetInt("currentcar", i);
+            PlayerPrefs.SetInt("currentcar", currentCar);
             // Price tags are hidden again for owned cars after every change, because the loop
             // above showed them all.
             if (PlayerPrefs.GetInt("car1") == 1)
@@ -209,12 +209,12 @@ public class Garage : MonoBehaviour
 
     public void Prev()
     {
-        if (i > 0)
+        if (currentCar > 0)
         {
-            i--;
+            currentCar--;
             // Saved before the display changes, just as next saves after; both keep the current
             // car in sync with the view.
-            PlayerPrefs.SetInt("currentcar",i);
+            PlayerPrefs.SetInt("currentcar",currentCar);
             foreach (GameObject car in cars)
             {
                 car.SetActive(false);
@@ -223,9 +223,9 @@ public class Garage : MonoBehaviour
             {
                 priceTag.SetActive(false);
             }
-            print(i);
-            price[i].SetActive(true);
-            cars[i].SetActive(true);
+            print(currentCar);
+            price[currentCar].SetActive(true);
+            cars[currentCar].SetActive(true);
             if (PlayerPrefs.GetInt("car1") == 1)
             {
                 price[1].SetActive(false);

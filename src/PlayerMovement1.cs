@@ -49,7 +49,7 @@ public class PlayerMovement1 : MonoBehaviour
         audioSource.Play();
         gameOver = false;
         scoreToCal = 0;
-        cars[Garage.i].SetActive(true);
+        cars[Garage.currentCar].SetActive(true);
         prevCoins = PlayerPrefs.GetInt("coins");
         //for time Trial
         time.SetActive(false);
