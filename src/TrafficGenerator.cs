@@ -28,7 +28,7 @@ public class TrafficGenerator : MonoBehaviour
  
         // Each new car is placed at a random gap beyond the car that is furthest ahead.
         float objectPositionZ = lastObjectZ + Random.Range(objectsMinDistance, objectsMaxDistance);
-        float randomZ = Random.Range(objectsMinZ, objectsMaxZ); ;
+        float randomZ = Random.Range(objectsMinZ, objectsMaxZ);
 		// Sideways positions near the middle are moved out to ±3.5 so traffic keeps off the centre
 		// strip.
 		if (randomZ > -1.5f && randomZ < 0) {
